@@ -1,0 +1,6 @@
+namespace CaltaDex {
+	public enum BrivovikPrivateLabelDartsOption
+	{
+		On, Off
+	}
+}

@@ -1,0 +1,6 @@
+namespace CaltaDex {
+	public enum BrivovikPrivateLabelDotsOption
+	{
+		Last_Ten, All, Off
+	}
+}

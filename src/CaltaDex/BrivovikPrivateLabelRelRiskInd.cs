@@ -1,0 +1,6 @@
+namespace CaltaDex {
+	public enum BrivovikPrivateLabelRelRiskInd
+	{
+		Off, On
+	}
+}

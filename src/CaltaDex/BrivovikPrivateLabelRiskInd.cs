@@ -1,0 +1,6 @@
+namespace CaltaDex {
+	public enum BrivovikPrivateLabelRiskInd
+	{
+		Off, On
+	}
+}

@@ -1,0 +1,8 @@
+namespace RiskofRuinExt {
+	public enum BrivovikScenarioRR
+	{
+		RiskOfRuin,
+		RiskPerTrade,
+		UnitsPerTrade
+	}
+}
