@@ -1326,7 +1326,7 @@ namespace CaltaDex
 
         }
 
-		float computeKCDMomentum(int barNum, int sCycle, int lCycle, int sensitivity, int percent, double peakStdDev, ref List<DataBar> d)
+		internal static float computeKCDMomentum(int barNum, int sCycle, int lCycle, int sensitivity, int percent, double peakStdDev, ref List<DataBar> d)
         {
             float Log1 = 0f;
             float Log1High = 0f;
