@@ -107,5 +107,57 @@ namespace NinjaTrader.Custom.Tests
             });
             Assert.Equal(150 - 67, bars);
         }
+
+        [Fact]
+        public void EnginesStartOverWhenBarsRestart()
+        {
+            List<double[]> before = Chart.Wave(120, 1);
+            List<double[]> after = Chart.Wave(100, 2);
+            KCD restarted = NewKCD();
+            DevStops restartedStops = new DevStops(30, 21, 10, false);
+            RiskofRuinExt.RevAmounts restartedRevs = new RiskofRuinExt.RevAmounts(30, false);
+            KCD fresh = NewKCD();
+            DevStops freshStops = new DevStops(30, 21, 10, false);
+            RiskofRuinExt.RevAmounts freshRevs = new RiskofRuinExt.RevAmounts(30, false);
+            Action<KCD, DevStops, RiskofRuinExt.RevAmounts, double[], int> load = (kcd, stops, revs, bar, barNum) =>
+            {
+                kcd.loadData((float)bar[0], (float)bar[1], (float)bar[2], (float)bar[3], barNum, 20260302, Chart.Start);
+                kcd.kcd(barNum);
+                stops.loadData((float)bar[0], (float)bar[1], (float)bar[2], (float)bar[3], barNum, 20260302);
+                stops.kstop(barNum);
+                revs.loadData((float)bar[0], (float)bar[1], (float)bar[2], (float)bar[3], barNum, 20260302);
+                revs.krev(barNum);
+            };
+            for (int i = 0; i < before.Count; i++)
+                load(restarted, restartedStops, restartedRevs, before[i], i + 1);
+            for (int i = 0; i < after.Count; i++)
+            {
+                load(restarted, restartedStops, restartedRevs, after[i], i + 1);
+                load(fresh, freshStops, freshRevs, after[i], i + 1);
+                Assert.Equal(fresh.kxkcdval, restarted.kxkcdval);
+                Assert.Equal(fresh.NegD || fresh.PosD, restarted.NegD || restarted.PosD);
+                Assert.Equal(fresh.KcdP, restarted.KcdP);
+                if (i > 30)
+                {
+                    Assert.Equal(freshStops.getVal(4.4f, i + 1), restartedStops.getVal(4.4f, i + 1));
+                    Assert.Equal(freshRevs.getVal(4, i + 1), restartedRevs.getVal(4, i + 1));
+                }
+            }
+        }
+
+        [Fact]
+        public void RepeatCallOnTheSameBarIsNoNewBar()
+        {
+            List<double[]> bars = Chart.Wave(80, 1);
+            KCD kcd = NewKCD();
+            KPO kpo = NewKPO();
+            Feed(kcd, kpo, bars, i => Assert.True(kcd.Newbar && kpo.Newbar));
+            double[] last = bars[bars.Count - 1];
+            float before = kpo.kxpoval;
+            kpo.loadData((float)last[0], (float)last[1] + 20, (float)last[2], (float)last[3] + 20, bars.Count, 20260302, Chart.Start);
+            kpo.kpo(bars.Count);
+            Assert.False(kpo.Newbar);
+            Assert.NotEqual(before, kpo.kxpoval);
+        }
     }
 }
