@@ -77,6 +77,12 @@ namespace NinjaTrader.Custom.Tests
             return Legs((80, 0.5), (10, -4), (6, 2), (10, -1.5), (4, 2));
         }
 
+        // A low, a bounce, a shallow dip, a bounce, then a lower low on momentum weaker than the first low's only.
+        public static List<double[]> LowerLowPastAShallowDip()
+        {
+            return Legs((80, 0.5), (10, -4), (8, 2), (2, -1.5), (5, 2), (12, -2), (4, 2));
+        }
+
         // A spike up that turns back down.
         public static List<double[]> SpikeThatTurns()
         {

@@ -87,6 +87,9 @@ namespace NinjaTrader.Custom.Tests
             Assert.True(cynoRa.DrawObjects.ContainsKey("KCD Low Peak" + peakOut));
             Assert.Empty(BarsSet(cynoRa, cynoRa.BearDivArrows).Concat(BarsSet(cynoRa, cynoRa.BearPeakArrows)));
 
+            var bridging = Run(Chart.LowerLowPastAShallowDip());
+            Assert.Empty(BarsSet(bridging, bridging.BullDivArrows));
+
             var off = Run(bars, c => c.MomentumSensitivity = 0);
             Assert.Empty(BarsSet(off, off.BullDivArrows).Concat(BarsSet(off, off.BullPeakArrows)));
             Assert.DoesNotContain(off.DrawObjects.Keys, tag => tag.StartsWith("KCD") || tag.StartsWith("KPO"));

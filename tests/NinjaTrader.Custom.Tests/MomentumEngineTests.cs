@@ -70,6 +70,25 @@ namespace NinjaTrader.Custom.Tests
         }
 
         [Fact]
+        public void DivergenceBridgesOverAShallowDipOnlyUnderTheBridgeRules()
+        {
+            List<double[]> bars = Chart.LowerLowPastAShallowDip();
+            KCD kcd = NewKCD();
+            KPO kpo = NewKPO();
+            List<int[]> found = new List<int[]>();
+            Feed(kcd, kpo, bars, i =>
+            {
+                if (kcd.NegD || kcd.PosD || kpo.KPONegD || kpo.KPOPosD)
+                    found.Add(new[] { kcd.NegD && kcd.IsBridging ? kcd.DivergeStart : 0, kpo.KPONegD && kpo.IsBridging ? kpo.DivergeStart : 0 });
+            });
+            int first = Chart.LowestBar(bars, 80, 95) + 1;
+            Assert.Equal(new[] { new[] { first, first } }, found);
+
+            KCD unbridged = new KCD(1, false, 0, 2, 8, 89, 2, 55, .03f, 50, 100, 2.4f, 90, 2, 25, true, 2, false);
+            Feed(unbridged, NewKPO(), bars, i => Assert.False(unbridged.NegD || unbridged.PosD));
+        }
+
+        [Fact]
         public void SpikeThatTurnsPeaksOutPointingBackAtItsMomentumPeak()
         {
             KCD kcd = NewKCD();
