@@ -46,13 +46,12 @@ namespace CaltaDex
             return run(barNum);
         }
 
-        protected override MOM_VALUES computeMomentum(int barNum)
+        protected override void computeMomentum(int barNum)
         {
             DataBar d = data[barNum - 1];
             KEES.computeKCDMomentum(barNum, shortCycle, longCycle, sensitivity, percent, peakStdDev, ref data);
             d.KCD_SET(d.KEES_KSDIup, d.KEES_KSDIdown, d.KEES_KXPO, d.KEES_KXKCD, d.KEES_absKXKCD, d.KEES_maxVal, 0, 0, 0, 0, 0,
                 d.KEES_lnClose, d.KEES_stdDev9, false, false, false, false, false, 0);
-            return d.KCDvals;
         }
 
         protected override MOM_VALUES vals(int i)

@@ -52,13 +52,12 @@ namespace CaltaDex
             return run(barNum);
         }
 
-        protected override MOM_VALUES computeMomentum(int barNum)
+        protected override void computeMomentum(int barNum)
         {
             DataBar d = data[barNum - 1];
             KEES.computeKCDMomentum(barNum, shortCycle, longCycle, sensitivity, percent, peakStdDev, ref data);
             d.KPO_SET(d.KEES_KSDIup, d.KEES_KSDIdown, d.KEES_KXPO, fixedPOline, Math.Abs(d.KEES_KXPO), peakOutLine(barNum), 0, 0, 0, 0, 0,
                 d.KEES_lnClose, d.KEES_stdDev9, false, false, false, false, false, 0);
-            return d.KPOvals;
         }
 
         // MaxVal = Max(fixedPOline, average |KXPO| + peakStdDev x its standard deviation), from the bar KCD's line starts on.

@@ -11,7 +11,7 @@ namespace CaltaDex
         // KEES.computeKCDMomentum gives the peak-out line from the bar after this one on.
         protected const int barsBeforeSignals = 67;
 
-        protected List<DataBar> data = new List<DataBar>();
+        protected List<DataBar> data;
         KSW mKSW;
         List<PricePeak> highPivots;
         List<PricePeak> lowPivots;
@@ -147,8 +147,8 @@ namespace CaltaDex
             return false;
         }
 
-        // The bar's momentum record, with its value and peak-out line.
-        protected abstract MOM_VALUES computeMomentum(int barNum);
+        // Sets the bar's momentum record, with its value and peak-out line.
+        protected abstract void computeMomentum(int barNum);
 
         protected abstract MOM_VALUES vals(int i);
 
