@@ -161,16 +161,16 @@ namespace CaltaDex
             newbar = barNum != prevBarNum;
             prevBarNum = barNum;
             computeMomentum(barNum);
-            if (!newbar)
-                return barNum > barsBeforeSignals;
-
-            peakOutBar = -1;
-            posD = false;
-            negD = false;
-            isBridging = false;
-            findPeakOut();
-            if (current > 0)
-                findPivots();
+            if (newbar)
+            {
+                peakOutBar = -1;
+                posD = false;
+                negD = false;
+                isBridging = false;
+                findPeakOut();
+                if (current > 0)
+                    findPivots();
+            }
             return barNum > barsBeforeSignals;
         }
 
