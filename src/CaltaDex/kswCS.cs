@@ -344,7 +344,7 @@ namespace CaltaDex
                     StartBar = barNum - LastSwingLowPos;
                     HighPeak = true;
                     LowPeak = false;
-                    StartP = prices[barNum - LastSwingLowPos].Low;
+                    StartP = prices[LastSwingLowPos].Low;
                     SwingFound = true;
                     prices[NewSwingHighPos].HighPeak = true;
                     prices[NewSwingHighPos].HighFirst=true;
@@ -355,7 +355,7 @@ namespace CaltaDex
                     StartBar = barNum - LastSwingHighPos;
                     HighPeak = false;
                     LowPeak = true;
-                    StartP = prices[barNum - LastSwingHighPos].High;
+                    StartP = prices[LastSwingHighPos].High;
                     SwingFound = true;
                     prices[NewSwingLowPos].LowPeak = true;
                     prices[NewSwingLowPos].HighFirst=false;
@@ -365,10 +365,10 @@ namespace CaltaDex
                     EndBar = barNum - NewSwingHighPos;
                     StartBar = barNum - NewSwingLowPos;
                     Start2Bar = barNum - LastSwingHighPos;
-                    Start2P = prices[barNum - LastSwingHighPos].High;
+                    Start2P = prices[LastSwingHighPos].High;
                     HighPeak = true;
                     LowPeak = true;
-                    StartP = prices[barNum - LastSwingLowPos].High;
+                    StartP = prices[LastSwingLowPos].High;
                     SwingFound = true;
                     firstSwing = 1;
                     prices[NewSwingHighPos].HighPeak = true;
@@ -410,7 +410,8 @@ namespace CaltaDex
                     break;
             }
 
-            prices[NewSwingLowPos].peakCode = peakCode;
+            if (peakCode != 0)
+                prices[peakCode > 0 ? NewSwingHighPos : NewSwingLowPos].peakCode = peakCode;
             LastSwingLowPos = NewSwingLowPos;
             LastSwingHighPos = NewSwingHighPos;
             LastSwingLowLow = NewSwingLowLow;
@@ -610,6 +611,7 @@ namespace CaltaDex
         int CheckInsideBars(int RF)
         {
             int prevRF = prices[barNum - 1].RF;
+            thirdPeak = false;
             bool HighPeak = false;
             bool LowPeak = false;
             int peakCode = 0;
@@ -839,7 +841,7 @@ namespace CaltaDex
                                 NewSwingLowPos = barNum;
                                 NewSwingLowLow = prices[barNum].Low;
                                 LastCounted = -1;
-                                Fall = 0;
+                                Rise = 0;
                             }
                             if (HighPeak && !LowPeak)
                             {
@@ -1004,6 +1006,7 @@ namespace CaltaDex
                         if (prices[temploc].High >= maxh)
                         {
                             secondloc = temploc;
+                            maxh = prices[temploc].High;
                         }
                     }
                     NewSwingHighPos = secondloc;
@@ -1032,6 +1035,7 @@ namespace CaltaDex
                         if (prices[temploc].High >= maxh)
                         {
                             secondloc = temploc;
+                            maxh = prices[temploc].High;
                         }
                     }
                     NewSwingHighPos = secondloc;
@@ -1082,6 +1086,7 @@ namespace CaltaDex
                         if (prices[temploc].Low <= minl)
                         {
                             secondloc = temploc;
+                            minl = prices[temploc].Low;
                         }
                     }
                     NewSwingLowPos = secondloc;
@@ -1113,6 +1118,7 @@ namespace CaltaDex
                         if (prices[temploc].Low <= minl)
                         {
                             secondloc = temploc;
+                            minl = prices[temploc].Low;
                         }
                     }
                     NewSwingLowPos = secondloc;
