@@ -426,6 +426,9 @@ namespace CaltaDex
                 // this is an "update" loadData, restart the data
                 data = new List<DataBar>();
                 data.Add(new DataBar(open, high, low, close, barNum));
+                mKSW = new KSW(pivotSize, useInsides, ref data, mKSW.OutsideRule);
+                LastBarCalculated = 0;
+                lastRSIbar = 0;
                 return true;
             }
 
@@ -1575,9 +1578,9 @@ namespace CaltaDex
             double stoD;
 
             // on first bar, problem-dues bad data, force the floats to be reasonable values
-            if (L <= 0) L = float.MinValue;
-            if (H <= 0) H = float.MinValue;
-            if (data[barNum - 1].Close <= 0f) data[barNum - 1].Close = float.MinValue;
+            if (L <= 0) L = float.Epsilon;
+            if (H <= 0) H = float.Epsilon;
+            if (data[barNum - 1].Close <= 0f) data[barNum - 1].Close = float.Epsilon;
 
             // find the stoK
             for (i = barNum - 1 - slow; i <= barNum - 1; i++)
@@ -1685,16 +1688,16 @@ namespace CaltaDex
                         LSIG_81 = true;
                         runloop = false;
                     }
-                    else if (upMove && data[p].High >= data[p - 1].High && data[p].Low > data[p - 1].Low)
+                    else if (upMove && p - 1 > -1 && data[p].High >= data[p - 1].High && data[p].Low > data[p - 1].Low)
                         Lbuy = true;
-                    else if (upMove && data[p].High < data[p - 1].High && data[p].Low > data[p - 1].Low && data[p - 1].KPIlow && data[barNum - 1].Open < data[barNum - 1].Close)
+                    else if (upMove && p - 1 > -1 && data[p].High < data[p - 1].High && data[p].Low > data[p - 1].Low && data[p - 1].KPIlow && data[barNum - 1].Open < data[barNum - 1].Close)
                     {
                         Lbuy = true;
                         v81_Lenter = true;
                         LSIG_81 = true;
                         runloop = false;
                     }
-                    else if (inside && upClose && data[p].KPIlow && data[p].Open == data[p].Close && data[p].High < data[p - 1].High && data[p].Low > data[p - 1].Low && data[p - 1].Open < data[p - 1].Close)
+                    else if (inside && upClose && data[p].KPIlow && data[p].Open == data[p].Close && p - 1 > -1 && data[p].High < data[p - 1].High && data[p].Low > data[p - 1].Low && data[p - 1].Open < data[p - 1].Close)
                     {
                         Lbuy = true;
                         v81_Lenter = true;
@@ -1800,16 +1803,16 @@ namespace CaltaDex
                         SSIG_81 = true;
                         runloop = false;
                     }
-                    else if (downMove && data[p].High < data[p - 1].High && data[p].Low <= data[p - 1].Low)
+                    else if (downMove && p - 1 > -1 && data[p].High < data[p - 1].High && data[p].Low <= data[p - 1].Low)
                         Sbuy = true;
-                    else if (downMove && data[p].High < data[p - 1].High && data[p].Low > data[p - 1].Low && data[p - 1].KPIhigh && data[barNum - 1].Open > data[barNum - 1].Close)
+                    else if (downMove && p - 1 > -1 && data[p].High < data[p - 1].High && data[p].Low > data[p - 1].Low && data[p - 1].KPIhigh && data[barNum - 1].Open > data[barNum - 1].Close)
                     {
                         Sbuy = true;
                         v81_Senter = true;
                         SSIG_81 = true;
                         runloop = false;
                     }
-                    else if (inside && downClose && data[p].KPIhigh && data[p].Open == data[p].Close && data[p].High < data[p - 1].High && data[p].Low > data[p - 1].Low && data[p - 1].Open > data[p - 1].Close)
+                    else if (inside && downClose && data[p].KPIhigh && data[p].Open == data[p].Close && p - 1 > -1 && data[p].High < data[p - 1].High && data[p].Low > data[p - 1].Low && data[p - 1].Open > data[p - 1].Close)
                     {
                         Sbuy = true;
                         v81_Senter = true;

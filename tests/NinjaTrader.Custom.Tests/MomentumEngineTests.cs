@@ -138,7 +138,11 @@ namespace NinjaTrader.Custom.Tests
             KCD fresh = NewKCD();
             DevStops freshStops = new DevStops(30, 21, 10, false);
             RiskofRuinExt.RevAmounts freshRevs = new RiskofRuinExt.RevAmounts(30, false);
-            Action<KCD, DevStops, RiskofRuinExt.RevAmounts, double[], int> load = (kcd, stops, revs, bar, barNum) =>
+            // KEES with CynoRa's default entry settings, and what CynoRa reads of it.
+            KEES restartedKees = new KEES(1, 9, 3, 1, false, 5, false, true, 5, 1, false, true, true, true);
+            KEES freshKees = new KEES(1, 9, 3, 1, false, 5, false, true, 5, 1, false, true, true, true);
+            Func<KEES, string> signals = kees => string.Join(" ", kees.lSIG_81, kees.sSIG_81, kees.lperm1, kees.lperm2, kees.sperm1, kees.sperm2, kees.permStoLong, kees.permStoShort);
+            Action<KCD, DevStops, RiskofRuinExt.RevAmounts, KEES, double[], int> load = (kcd, stops, revs, kees, bar, barNum) =>
             {
                 kcd.loadData((float)bar[0], (float)bar[1], (float)bar[2], (float)bar[3], barNum, 20260302, Chart.Start);
                 kcd.kcd(barNum);
@@ -146,16 +150,20 @@ namespace NinjaTrader.Custom.Tests
                 stops.kstop(barNum);
                 revs.loadData((float)bar[0], (float)bar[1], (float)bar[2], (float)bar[3], barNum, 20260302);
                 revs.krev(barNum);
+                kees.loadData((float)bar[0], (float)bar[1], (float)bar[2], (float)bar[3], barNum, 20260302);
+                kees.kees(barNum, 2, true);
             };
             for (int i = 0; i < before.Count; i++)
-                load(restarted, restartedStops, restartedRevs, before[i], i + 1);
+                load(restarted, restartedStops, restartedRevs, restartedKees, before[i], i + 1);
             for (int i = 0; i < after.Count; i++)
             {
-                load(restarted, restartedStops, restartedRevs, after[i], i + 1);
-                load(fresh, freshStops, freshRevs, after[i], i + 1);
+                load(restarted, restartedStops, restartedRevs, restartedKees, after[i], i + 1);
+                load(fresh, freshStops, freshRevs, freshKees, after[i], i + 1);
                 Assert.Equal(fresh.kxkcdval, restarted.kxkcdval);
                 Assert.Equal(fresh.NegD || fresh.PosD, restarted.NegD || restarted.PosD);
                 Assert.Equal(fresh.KcdP, restarted.KcdP);
+                if (i > 0)
+                    Assert.Equal(signals(freshKees), signals(restartedKees));
                 if (i > 30)
                 {
                     Assert.Equal(freshStops.getVal(4.4f, i + 1), restartedStops.getVal(4.4f, i + 1));
