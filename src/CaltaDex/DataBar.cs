@@ -430,6 +430,8 @@ namespace CaltaDex
    KPOvals.DelPivot = delP;
    KPOvals.kPIret_out = KPIr_o;
    KPOvals.kPIhPeak_out = KPIhP_o;
+   KPOvals.kPIhigh = (KPIr && KPIhP) || (KPIr_o && KPIhP_o);
+   KPOvals.kPIlow = (KPIr && !KPIhP) || (KPIr_o && !KPIhP_o);
   }
 
   public void KPO_setKPIvals_2(bool KPIr_2, bool KPIhP_2, bool delP_2, bool KPIr_o_2, bool KPIhP_o_2)
@@ -655,6 +657,8 @@ namespace CaltaDex
    KMPOvals.DelPivot = delP;
    KMPOvals.kPIret_out = KPIr_o;
    KMPOvals.kPIhPeak_out = KPIhP_o;
+   KMPOvals.kPIhigh = (KPIr && KPIhP) || (KPIr_o && KPIhP_o);
+   KMPOvals.kPIlow = (KPIr && !KPIhP) || (KPIr_o && !KPIhP_o);
   }
 
   public void KMPO_setKPIvals_2(bool KPIr_2, bool KPIhP_2, bool delP_2, bool KPIr_o_2, bool KPIhP_o_2)
