@@ -27,6 +27,19 @@ namespace NinjaTrader.Custom.Tests
             return Enumerable.Range(0, indicator.CurrentBar + 1).Where(bar => series[indicator.CurrentBar - bar] != 0).ToList();
         }
 
+        // DevStops fed the bars as CynoRa feeds it at its default stop setting 3 (a fast average of 13 bars).
+        private static DevStops Stops(List<double[]> bars, Action<DevStops, int> afterBar = null)
+        {
+            DevStops stops = new DevStops(30, 21, 13, false);
+            for (int i = 0; i < bars.Count; i++)
+            {
+                stops.loadData((float)bars[i][0], (float)bars[i][1], (float)bars[i][2], (float)bars[i][3], i + 1, 20260302);
+                stops.kstop(i + 1);
+                afterBar?.Invoke(stops, i);
+            }
+            return stops;
+        }
+
         private static Color ColorOf(Brush brush)
         {
             return ((SolidColorBrush)brush).Color;
@@ -131,6 +144,15 @@ namespace NinjaTrader.Custom.Tests
                 Assert.Equal(all.OppHash2[barsAgo], lastTen.OppHash2[barsAgo]);
             }
             Assert.Empty(BarsSet(off, off.Hash1).Concat(BarsSet(off, off.OppHash1)));
+            Stops(bars, (stops, bar) =>
+            {
+                if (bar >= 30)
+                    Assert.Equal(stops.getVal(4.4f, bar + 1), all.Hash1[all.CurrentBar - bar], 3);
+            });
+
+            // A steady trend with too few swings to look back on still gets its dots.
+            var trend = Run(Chart.Legs((120, 0.7)), c => c.Dots = BrivovikPrivateLabelDotsOption.All);
+            Assert.Equal(Enumerable.Range(30, 90), BarsSet(trend, trend.Hash1));
         }
 
         [Fact]
@@ -138,12 +160,7 @@ namespace NinjaTrader.Custom.Tests
         {
             List<double[]> bars = Chart.Wave(120, 3);
             var cynoRa = Run(bars);
-            DevStops stops = new DevStops(30, 21, 10, false);
-            for (int i = 0; i < bars.Count; i++)
-            {
-                stops.loadData((float)bars[i][0], (float)bars[i][1], (float)bars[i][2], (float)bars[i][3], i + 1, 20260302);
-                stops.kstop(i + 1);
-            }
+            DevStops stops = Stops(bars);
             DrawObject revVal1 = cynoRa.DrawObjects["RevVal1"];
             DrawObject revVal2 = cynoRa.DrawObjects["RevVal2"];
             Assert.Equal(Math.Round(stops.getRevVal(4.4f, bars.Count), 2).ToString(), revVal1.Text);

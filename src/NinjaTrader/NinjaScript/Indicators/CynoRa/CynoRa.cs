@@ -1284,8 +1284,6 @@ namespace NinjaTrader.NinjaScript.Indicators.CynoRa
 				);
 				
 				
-				mDS = new CaltaDex.DevStops(barsBack, sMALength, fMALength, false);
-				
 				D1Values = new Series<double>(this);
 				D3Values = new Series<double>(this);
 				OD1Values = new Series<double>(this);
@@ -1326,6 +1324,7 @@ namespace NinjaTrader.NinjaScript.Indicators.CynoRa
 					}
 				}
 				
+				mDS = new CaltaDex.DevStops(barsBack, sMALength, fMALength, false);
 				mKSW = new CaltaDex.KSW(minSize, temp_ConsiderInsides, temp_useOutsideRule);
 				TempPrevOppositePrice = 0;
 				DSlastBar = 0;
@@ -1871,7 +1870,7 @@ namespace NinjaTrader.NinjaScript.Indicators.CynoRa
 						InvOppHash1.Reset(0);
 						InvOppHash2.Reset(0);
 					}
-					else if(High[0] > FindMaxSwing(HighSwings, 4, CurrentBar))
+					else if(HighSwings.Count > 1 && High[0] > FindMaxSwing(HighSwings, 4, CurrentBar))
 					{
 						OppPrevDevPrice = Low[0];
 						InvOppHash1[0] = OppPrevDevPrice + (mDS.data[CurrentBar].Satr3 + (mDS.data[CurrentBar].Sdtr3 * dev1Val));
@@ -1908,7 +1907,7 @@ namespace NinjaTrader.NinjaScript.Indicators.CynoRa
 						InvOppHash1.Reset(0);
 						InvOppHash2.Reset(0);
 					}
-					else if(Low[0] < FindMinSwing(LowSwings, 4, CurrentBar))
+					else if(LowSwings.Count > 1 && Low[0] < FindMinSwing(LowSwings, 4, CurrentBar))
 					{
 						OppPrevDevPrice = High[0];
 						InvOppHash1[0] = OppPrevDevPrice - (mDS.data[CurrentBar].Satr3 + (mDS.data[CurrentBar].Sdtr3 * dev1Val));
