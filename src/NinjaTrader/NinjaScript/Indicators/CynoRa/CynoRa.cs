@@ -1026,7 +1026,7 @@ namespace NinjaTrader.NinjaScript.Indicators.CynoRa
 			{ 
 				return false; 
 			}
-			if(TotalNumSwings <= 0 || (TotalNumSwings - NumSwingsBack) <= 0) { return true; }
+			if(TotalNumSwings < 0 || (TotalNumSwings - NumSwingsBack) < 0) { return true; }
 			bool isFirstShortSignal = false;
 
 			int numSwingsInPredeterminedRange = 0;
@@ -1123,6 +1123,9 @@ namespace NinjaTrader.NinjaScript.Indicators.CynoRa
 				AddPlot(new Stroke(new SolidColorBrush(Color.FromRgb(0xD4,0xD6,0xBA))), PlotStyle.Hash, "OppDash2");
 				AddPlot(new Stroke(Brushes.Transparent), PlotStyle.Hash, "InvOppDash1");
 				AddPlot(new Stroke(Brushes.Transparent), PlotStyle.Hash, "InvOppDash2");
+				relativeRisk = CaltaDex.BrivovikPrivateLabelRelRiskInd.On;
+				riskIndicator = CaltaDex.BrivovikPrivateLabelRiskInd.On;
+				GapDistanceMultiplier = 1.75;
 				
 			}
 			else if(State == State.DataLoaded)
@@ -1193,7 +1196,7 @@ namespace NinjaTrader.NinjaScript.Indicators.CynoRa
 					case 2: //2: Robust
 					{ dartsOpt = true; startSwing1 = 1; numSwings1 = 1; totSwings1 = 4; startKeySwing1 = 1; numKeySwings1 = 1; totKeySwings1 = 2; KEESConsiderInsides = false; } break;
 					case 3: //3: Robust-W/insides
-					{ dartsOpt = true; startSwing1 = 1; numSwings1 = 1; totSwings1 = 4; startKeySwing1 = 1; numKeySwings1 = 1; totKeySwings1 = 2; KEESConsiderInsides = false; } break;
+					{ dartsOpt = true; startSwing1 = 1; numSwings1 = 1; totSwings1 = 4; startKeySwing1 = 1; numKeySwings1 = 1; totKeySwings1 = 2; KEESConsiderInsides = true; } break;
 				}
 				//cynoRaEntryFilterSetting
 				switch(cynoRaEntryFilterSetting)
@@ -1328,9 +1331,6 @@ namespace NinjaTrader.NinjaScript.Indicators.CynoRa
 				mKSW = new CaltaDex.KSW(minSize, temp_ConsiderInsides, temp_useOutsideRule);
 				TempPrevOppositePrice = 0;
 				DSlastBar = 0;
-				
-				relativeRisk = CaltaDex.BrivovikPrivateLabelRelRiskInd.On;
-				riskIndicator = CaltaDex.BrivovikPrivateLabelRiskInd.On;
 
 				VendorLicense("BrivovikAndCompany", "CynoRa", "product-vendor.example", "support@product-vendor.example", null);
 			}
@@ -1728,12 +1728,11 @@ namespace NinjaTrader.NinjaScript.Indicators.CynoRa
 			int barNum = CurrentBar+1;
 			
 			double value2 = TickSize - (int)TickSize;
-			string s = value2.ToString();
+			string s = value2.ToString(System.Globalization.CultureInfo.InvariantCulture);
 			int dot = 0;
 			
 			if(s.IndexOf(".") > 0) { dot = s.Length-2; } else { dot = 0; }
 
-			GapDistanceMultiplier = 1.75;
 			if(barNum > barsBack)
 			{
 				if(mDS.data[CurrentBar].Strd3 > (mDS.data[CurrentBar - 1].Satr3 * GapDistanceMultiplier) && mDS.data[CurrentBar - 1].Satr3 > 0)
@@ -1745,8 +1744,8 @@ namespace NinjaTrader.NinjaScript.Indicators.CynoRa
 				d1 = mDS.getVal((float)dev1Val, CurrentBar+1);
 				if(riskIndicator == CaltaDex.BrivovikPrivateLabelRiskInd.On)
 				{
-					Draw.Text(this, "RevVal1", true, Math.Round(mDS.getRevVal((float)dev1Val, barNum), dot).ToString(), relativeRiskTextOffset, (mDS.getVal((float)dev1Val, CurrentBar - 2) - DTR * RiskDistance ), 0, riskIndicatorTextColor, new Gui.Tools.SimpleFont("Arial", riskIndicatorTextSize), TextAlignment.Center, Brushes.Transparent, Brushes.Transparent, 5);
-					Draw.Text(this, "RevVal2", true, Math.Round(mDS.getRevVal((float)dev3Val, barNum), dot).ToString(), relativeRiskTextOffset, (mDS.getVal((float)dev3Val, CurrentBar - 2) - DTR * RiskDistance ), 0, riskIndicatorTextColor, new Gui.Tools.SimpleFont("Arial", riskIndicatorTextSize), TextAlignment.Center, Brushes.Transparent, Brushes.Transparent, 5);
+					Draw.Text(this, "RevVal1", true, Math.Round(mDS.getRevVal((float)dev1Val, barNum), dot).ToString(), riskIndicatorTextOffset, (mDS.getVal((float)dev1Val, CurrentBar - 2) - DTR * RiskDistance ), 0, riskIndicatorTextColor, new Gui.Tools.SimpleFont("Arial", riskIndicatorTextSize), TextAlignment.Center, Brushes.Transparent, Brushes.Transparent, 5);
+					Draw.Text(this, "RevVal2", true, Math.Round(mDS.getRevVal((float)dev3Val, barNum), dot).ToString(), riskIndicatorTextOffset, (mDS.getVal((float)dev3Val, CurrentBar - 2) - DTR * RiskDistance ), 0, riskIndicatorTextColor, new Gui.Tools.SimpleFont("Arial", riskIndicatorTextSize), TextAlignment.Center, Brushes.Transparent, Brushes.Transparent, 5);
 				}
 				if(relativeRisk == CaltaDex.BrivovikPrivateLabelRelRiskInd.On)
 				{
