@@ -19,6 +19,12 @@ namespace NinjaTrader.Custom.Tests
             return new KPO(1, false, 0, 2, 8, 89, 2, 55, .03f, 50, 100, 2.65f, 90, 235, 2, 1, true, 2, true);
         }
 
+        // KEES with CynoRa's default entry settings.
+        private static KEES NewKEES()
+        {
+            return new KEES(1, 9, 3, 1, false, 5, false, true, 5, 1, false, true, true, true);
+        }
+
         // Hands the bars to both engines as CynoRa does, and calls afterBar with each bar's index once both ran.
         private static void Feed(KCD kcd, KPO kpo, List<double[]> bars, Action<int> afterBar)
         {
@@ -138,9 +144,9 @@ namespace NinjaTrader.Custom.Tests
             KCD fresh = NewKCD();
             DevStops freshStops = new DevStops(30, 21, 10, false);
             RiskofRuinExt.RevAmounts freshRevs = new RiskofRuinExt.RevAmounts(30, false);
-            // KEES with CynoRa's default entry settings, and what CynoRa reads of it.
-            KEES restartedKees = new KEES(1, 9, 3, 1, false, 5, false, true, 5, 1, false, true, true, true);
-            KEES freshKees = new KEES(1, 9, 3, 1, false, 5, false, true, 5, 1, false, true, true, true);
+            KEES restartedKees = NewKEES();
+            KEES freshKees = NewKEES();
+            // What CynoRa reads of KEES.
             Func<KEES, string> signals = kees => string.Join(" ", kees.lSIG_81, kees.sSIG_81, kees.lperm1, kees.lperm2, kees.sperm1, kees.sperm2, kees.permStoLong, kees.permStoShort);
             Action<KCD, DevStops, RiskofRuinExt.RevAmounts, KEES, double[], int> load = (kcd, stops, revs, kees, bar, barNum) =>
             {
