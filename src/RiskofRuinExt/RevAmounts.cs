@@ -4,7 +4,6 @@ using System.Linq;
 using NinjaTrader.Data;
 using NinjaTrader.Gui;
 using NinjaTrader.Cbi;
-using NinjaTrader.Data; 
 
 namespace RiskofRuinExt {
 	internal class RevAmounts{

@@ -1,7 +1,4 @@
 using System;
-using NinjaTrader.Gui;
-using NinjaTrader.Data;
-using NinjaTrader.Gui.Chart;
 #region Using declarations
 using System.Collections.Generic;
 using System.ComponentModel;
