@@ -721,7 +721,7 @@ namespace NinjaTrader.NinjaScript.Indicators.CynoRa
 					{
 						computeAverage(computeTrueRangeOver10Bars());
 						KPOtextTag++;
-						switch(UpArrow("" + "KPO Low Peak" + (CurrentBar - RealTimeOffset).ToString(), Low[RealTimeOffset] - (DTR * KPOPeakOutDistance), divergenceArrowsColor))
+						switch(UpArrow("KPO Low Peak" + (CurrentBar - RealTimeOffset).ToString(), Low[RealTimeOffset] - (DTR * KPOPeakOutDistance), divergenceArrowsColor))
 						{
 							case 2: bullPeakArrows[0] = 2; break;
 							case 1: bullPeakArrows[0] = 1; break;
@@ -731,7 +731,7 @@ namespace NinjaTrader.NinjaScript.Indicators.CynoRa
 					{
 						computeAverage(computeTrueRangeOver10Bars());
 						KPOtextTag++;
-						switch(DownArrow("" + "KPO High Peak" + (CurrentBar - RealTimeOffset).ToString(), High[RealTimeOffset] + (DTR * KPOPeakOutDistance), divergenceArrowsColor))
+						switch(DownArrow("KPO High Peak" + (CurrentBar - RealTimeOffset).ToString(), High[RealTimeOffset] + (DTR * KPOPeakOutDistance), divergenceArrowsColor))
 						{
 							case 2: bearPeakArrows[0] = 2; break;
 							case 1: bearPeakArrows[0] = 1; break;
@@ -755,7 +755,7 @@ namespace NinjaTrader.NinjaScript.Indicators.CynoRa
 							KPOlineTag++;
 							if(!mKPO.IsBridging)
 							{
-								switch(UpArrow("" + "KPO Bull Div" + (CurrentBar - RealTimeOffset).ToString(), Low[RealTimeOffset] - (DTR * KPODivDistance), bullArrowsColor))
+								switch(UpArrow("KPO Bull Div" + (CurrentBar - RealTimeOffset).ToString(), Low[RealTimeOffset] - (DTR * KPODivDistance), bullArrowsColor))
 								{
 									case 2: bullDivArrows[0] = 2; break;
 									case 1: bullDivArrows[0] = 1; break;
@@ -770,7 +770,7 @@ namespace NinjaTrader.NinjaScript.Indicators.CynoRa
 							KPOlineTag++;
 							if(!mKPO.IsBridging) 
 							{
-								switch(DownArrow("" + "KPO Bear Div" + (CurrentBar - RealTimeOffset).ToString(), High[RealTimeOffset] + (DTR * KPODivDistance), bearArrowsColor))
+								switch(DownArrow("KPO Bear Div" + (CurrentBar - RealTimeOffset).ToString(), High[RealTimeOffset] + (DTR * KPODivDistance), bearArrowsColor))
 								{
 									case 2: bearDivArrows[0] = 2; break;
 									case 1: bearDivArrows[0] = 1; break;
@@ -794,7 +794,7 @@ namespace NinjaTrader.NinjaScript.Indicators.CynoRa
 					if(KCDVals[CurrentBar - (int)mKCD.KcdMP] < 0)
 					{
 						KCDTriangleTag++;
-						switch(UpArrow("" + "KCD Low Peak" + (CurrentBar - RealTimeOffset).ToString(), Low[RealTimeOffset] - (DTR * KCDPeakDistance), divergenceArrowsColor))
+						switch(UpArrow("KCD Low Peak" + (CurrentBar - RealTimeOffset).ToString(), Low[RealTimeOffset] - (DTR * KCDPeakDistance), divergenceArrowsColor))
 						{
 							case 2: bullPeakArrows[0] = 2; break;
 							case 1: bullPeakArrows[0] = 1; break;
@@ -803,7 +803,7 @@ namespace NinjaTrader.NinjaScript.Indicators.CynoRa
 					else if(KCDVals[CurrentBar - (int)mKCD.KcdMP] > 0)
 					{
 						KCDTriangleTag++;
-						switch(DownArrow("" + "KCD High Peak" + (CurrentBar - RealTimeOffset).ToString(), High[RealTimeOffset] + (DTR * KCDPeakDistance), divergenceArrowsColor))
+						switch(DownArrow("KCD High Peak" + (CurrentBar - RealTimeOffset).ToString(), High[RealTimeOffset] + (DTR * KCDPeakDistance), divergenceArrowsColor))
 						{
 							case 2: bearPeakArrows[0] = 2; break;
 							case 1: bearPeakArrows[0] = 1; break;
@@ -823,7 +823,7 @@ namespace NinjaTrader.NinjaScript.Indicators.CynoRa
 						{	
 							if(!mKCD.IsBridging)
 							{
-								switch(DownArrow("" + "KCD Bear Div" + (CurrentBar - RealTimeOffset).ToString(), High[RealTimeOffset] + (DTR * KCDDivDistance), bearArrowsColor))
+								switch(DownArrow("KCD Bear Div" + (CurrentBar - RealTimeOffset).ToString(), High[RealTimeOffset] + (DTR * KCDDivDistance), bearArrowsColor))
 								{
 									case 2: bearDivArrows[0] = 2; break;
 									case 1: bearDivArrows[0] = 1; break;
@@ -832,7 +832,7 @@ namespace NinjaTrader.NinjaScript.Indicators.CynoRa
 						}
 						else if(mKCD.NegD && !mKCD.IsBridging)
 						{
-							switch(UpArrow("" + "KCD Bull Div" + (CurrentBar - RealTimeOffset).ToString(), Low[RealTimeOffset] - (DTR * KCDDivDistance), bullArrowsColor))
+							switch(UpArrow("KCD Bull Div" + (CurrentBar - RealTimeOffset).ToString(), Low[RealTimeOffset] - (DTR * KCDDivDistance), bullArrowsColor))
 							{
 								case 2: bullDivArrows[0] = 2; break;
 								case 1: bullDivArrows[0] = 1; break;
@@ -926,17 +926,17 @@ namespace NinjaTrader.NinjaScript.Indicators.CynoRa
 						
 						if(k)
 						{
-							Draw.TriangleUp(this, "" + "LongTriangle" + (CurrentBar - RealTimeOffset).ToString(), true, RealTimeOffset, Low[RealTimeOffset] - (DTR * DartsDistance), firstLongDartsColor);
+							Draw.TriangleUp(this, "LongTriangle" + (CurrentBar - RealTimeOffset).ToString(), true, RealTimeOffset, Low[RealTimeOffset] - (DTR * DartsDistance), firstLongDartsColor);
 							longEntry[0] = 1;
 						}
 						else if(mKEES.permStoLong || !cynoRaUseEntryFilter)
 						{
-							Draw.Diamond(this, "" + "LongTriangle" + (CurrentBar - RealTimeOffset).ToString(), true, RealTimeOffset, Low[RealTimeOffset] - (DTR * DartsDistance), longDartsColor);
+							Draw.Diamond(this, "LongTriangle" + (CurrentBar - RealTimeOffset).ToString(), true, RealTimeOffset, Low[RealTimeOffset] - (DTR * DartsDistance), longDartsColor);
 							longEntry[0] = 3;
 						}
 						else
 						{
-							Draw.TriangleUp(this, "" + "LongTriangle" + (CurrentBar - RealTimeOffset).ToString(), true, RealTimeOffset, Low[RealTimeOffset] - (DTR * DartsDistance), filteredLongDartColor);
+							Draw.TriangleUp(this, "LongTriangle" + (CurrentBar - RealTimeOffset).ToString(), true, RealTimeOffset, Low[RealTimeOffset] - (DTR * DartsDistance), filteredLongDartColor);
 							longEntry[0] = 2;
 						}
 					}
@@ -969,17 +969,17 @@ namespace NinjaTrader.NinjaScript.Indicators.CynoRa
 						
 						if(k)
 						{
-							Draw.TriangleDown(this, "" + "ShortTriangle" + (CurrentBar - RealTimeOffset).ToString(), true, RealTimeOffset, High[RealTimeOffset] + (DTR * DartsDistance), firstShortDartsColor);
+							Draw.TriangleDown(this, "ShortTriangle" + (CurrentBar - RealTimeOffset).ToString(), true, RealTimeOffset, High[RealTimeOffset] + (DTR * DartsDistance), firstShortDartsColor);
 							shortEntry[0] = 1;
 						}
 						else if(mKEES.permStoShort || !cynoRaUseEntryFilter)
 						{
-							Draw.Diamond(this, "" + "ShortTriangle" + (CurrentBar - RealTimeOffset).ToString(), true, RealTimeOffset, High[RealTimeOffset] + (DTR * DartsDistance), shortDartsColor);
+							Draw.Diamond(this, "ShortTriangle" + (CurrentBar - RealTimeOffset).ToString(), true, RealTimeOffset, High[RealTimeOffset] + (DTR * DartsDistance), shortDartsColor);
 							shortEntry[0] = 3;
 						}
 						else
 						{
-							Draw.TriangleDown(this, "" + "ShortTriangle" + (CurrentBar - RealTimeOffset).ToString(), true, RealTimeOffset, High[RealTimeOffset] + (DTR * DartsDistance), filteredShortDartColor);
+							Draw.TriangleDown(this, "ShortTriangle" + (CurrentBar - RealTimeOffset).ToString(), true, RealTimeOffset, High[RealTimeOffset] + (DTR * DartsDistance), filteredShortDartColor);
 							shortEntry[0] = 2;
 						}
 					}
@@ -1964,7 +1964,7 @@ namespace NinjaTrader.NinjaScript.Indicators.CynoRa
 					}
 				}
 				
-				Print(""+OppHash2[0]+" "+OppHash1[0]);
+				Print(OppHash2[0]+" "+OppHash1[0]);
 				if(OppHash2[0] < OppHash1[0])
 				{
 					if(Low[0] <= OppHash1[0])
@@ -2059,16 +2059,16 @@ namespace NinjaTrader.NinjaScript.Indicators.CynoRa
 		{
 			if(CalculateInRealTime)
 			{
-				RemoveDrawObject("" + "KPO High Peak" + (CurrentBar - RealTimeOffset).ToString());
-				RemoveDrawObject("" + "KPO Low Peak" + (CurrentBar - RealTimeOffset).ToString());
-				RemoveDrawObject("" + "KPO Bull Div" + (CurrentBar - RealTimeOffset).ToString());
-				RemoveDrawObject("" + "KPO Bear Div" + (CurrentBar - RealTimeOffset).ToString());
-				RemoveDrawObject("" + "KCD High Peak" + (CurrentBar - RealTimeOffset).ToString());
-				RemoveDrawObject("" + "KCD Low Peak" + (CurrentBar - RealTimeOffset).ToString());
-				RemoveDrawObject("" + "KCD Bull Div" + (CurrentBar - RealTimeOffset).ToString());
-				RemoveDrawObject("" + "KCD Bear Div" + (CurrentBar - RealTimeOffset).ToString());
-				RemoveDrawObject("" + "LongTriangle" + (CurrentBar - RealTimeOffset).ToString());
-				RemoveDrawObject("" + "ShortTriangle" + (CurrentBar - RealTimeOffset).ToString());
+				RemoveDrawObject("KPO High Peak" + (CurrentBar - RealTimeOffset).ToString());
+				RemoveDrawObject("KPO Low Peak" + (CurrentBar - RealTimeOffset).ToString());
+				RemoveDrawObject("KPO Bull Div" + (CurrentBar - RealTimeOffset).ToString());
+				RemoveDrawObject("KPO Bear Div" + (CurrentBar - RealTimeOffset).ToString());
+				RemoveDrawObject("KCD High Peak" + (CurrentBar - RealTimeOffset).ToString());
+				RemoveDrawObject("KCD Low Peak" + (CurrentBar - RealTimeOffset).ToString());
+				RemoveDrawObject("KCD Bull Div" + (CurrentBar - RealTimeOffset).ToString());
+				RemoveDrawObject("KCD Bear Div" + (CurrentBar - RealTimeOffset).ToString());
+				RemoveDrawObject("LongTriangle" + (CurrentBar - RealTimeOffset).ToString());
+				RemoveDrawObject("ShortTriangle" + (CurrentBar - RealTimeOffset).ToString());
 				
 				if(LowKeySwings.Count > 0 && LowSwings.Count > 0 && LowKeySwings[LowKeySwings.Count-1].barnumber == LowSwings[LowSwings.Count-1].barnumber && LowKeySwingAddedOnBar == CurrentBar)
 				{
