@@ -1592,7 +1592,7 @@ namespace CaltaDex
             }
 
             double Range = H - L;
-            stoK = ForceFloatRange(100 * ((double)data[barNum - 1].Close - L) / Math.Max(Range, 0.01));   // guard against a zero range
+            stoK = ForceFloatRange(100 * (data[barNum - 1].Close - L) / Math.Max(Range, 0.01));   // guard against a zero range
             stoD = stoK;
 
             // used as "avgF" later

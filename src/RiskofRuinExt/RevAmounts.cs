@@ -112,12 +112,12 @@ namespace RiskofRuinExt {
 				limit = (hidata)-(numBars-1);
 				for(i=limit; i<(hidata); i++){ avg = avg + data[i].trd3; }
 				
-				avg = avg/(float)numBars;
+				avg = avg/numBars;
 				
 				float x = (float)Math.Pow((dtr - avg), 2);
 				limit = (hidata)-(numBars-1);
 				for(i=limit; i<(hidata); i++) x = x + (float)Math.Pow((data[i].trd3 - avg), 2);
-				sd = (float)Math.Sqrt(x/(float)numBars);
+				sd = (float)Math.Sqrt(x/numBars);
 			}
 			
 			data[barNum-1].KRev_SET(dtr, avg, sd);

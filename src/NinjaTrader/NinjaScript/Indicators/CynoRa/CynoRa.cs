@@ -717,7 +717,7 @@ namespace NinjaTrader.NinjaScript.Indicators.CynoRa
 			{	
 				if(ArrowSettings)
 				{
-					if(KPOVals[CurrentBar - (int)mKPO.PeakOutHisto] < 0)
+					if(KPOVals[CurrentBar - mKPO.PeakOutHisto] < 0)
 					{
 						computeAverage(computeTrueRangeOver10Bars());
 						KPOtextTag++;
@@ -727,7 +727,7 @@ namespace NinjaTrader.NinjaScript.Indicators.CynoRa
 							case 1: bullPeakArrows[0] = 1; break;
 						}
 					}
-					else if(KPOVals[CurrentBar - (int)mKPO.PeakOutHisto] > 0)
+					else if(KPOVals[CurrentBar - mKPO.PeakOutHisto] > 0)
 					{
 						computeAverage(computeTrueRangeOver10Bars());
 						KPOtextTag++;
@@ -749,8 +749,8 @@ namespace NinjaTrader.NinjaScript.Indicators.CynoRa
 						arrowDist *= 0.15;
 						if (mKPO.KPONegD)  //Negative Divergence
 						{	
-							double Starting = Low[barNum - (int) mKPO.DivergeStart]; // 1st pivot (begining of divergence)
-							double Ending   = Low[barNum - (int) mKPO.DivergeEnd]; // 2nd (later) pivot (end of divergence)
+							double Starting = Low[barNum - mKPO.DivergeStart]; // 1st pivot (begining of divergence)
+							double Ending   = Low[barNum - mKPO.DivergeEnd]; // 2nd (later) pivot (end of divergence)
 							
 							KPOlineTag++;
 							if(!mKPO.IsBridging)
@@ -764,8 +764,8 @@ namespace NinjaTrader.NinjaScript.Indicators.CynoRa
 						} 
 						else if (mKPO.KPOPosD) //Positive Divergence
 						{
-							double Starting = High[barNum - (int) mKPO.DivergeStart]; // 1st pivot (begining of divergence)
-							double Ending   = High[barNum - (int) mKPO.DivergeEnd]; // 2nd (later) pivot (end of divergence)
+							double Starting = High[barNum - mKPO.DivergeStart]; // 1st pivot (begining of divergence)
+							double Ending   = High[barNum - mKPO.DivergeEnd]; // 2nd (later) pivot (end of divergence)
 							
 							KPOlineTag++;
 							if(!mKPO.IsBridging) 
@@ -778,7 +778,7 @@ namespace NinjaTrader.NinjaScript.Indicators.CynoRa
 							}
 						}
 						
-						divStartBars.Add((int)mKPO.DivergeStart);
+						divStartBars.Add(mKPO.DivergeStart);
 					}
 				}
 			}
@@ -791,7 +791,7 @@ namespace NinjaTrader.NinjaScript.Indicators.CynoRa
 			{
 				if(mKCD.KcdP >= 0 && ArrowSettings)
 				{
-					if(KCDVals[CurrentBar - (int)mKCD.KcdMP] < 0)
+					if(KCDVals[CurrentBar - mKCD.KcdMP] < 0)
 					{
 						KCDTriangleTag++;
 						switch(UpArrow("KCD Low Peak" + (CurrentBar - RealTimeOffset).ToString(), Low[RealTimeOffset] - (DTR * KCDPeakDistance), divergenceArrowsColor))
@@ -800,7 +800,7 @@ namespace NinjaTrader.NinjaScript.Indicators.CynoRa
 							case 1: bullPeakArrows[0] = 1; break;
 						}
 					}
-					else if(KCDVals[CurrentBar - (int)mKCD.KcdMP] > 0)
+					else if(KCDVals[CurrentBar - mKCD.KcdMP] > 0)
 					{
 						KCDTriangleTag++;
 						switch(DownArrow("KCD High Peak" + (CurrentBar - RealTimeOffset).ToString(), High[RealTimeOffset] + (DTR * KCDPeakDistance), divergenceArrowsColor))
@@ -839,7 +839,7 @@ namespace NinjaTrader.NinjaScript.Indicators.CynoRa
 							}
 						}
 						
-						divStartBars.Add((int)mKCD.DivergeStart);
+						divStartBars.Add(mKCD.DivergeStart);
 					}
 				}
 			}
@@ -1272,7 +1272,7 @@ namespace NinjaTrader.NinjaScript.Indicators.CynoRa
 				KPOnumBars,
 				(float)KPOslopeFilter,
 				KPOsensitivity,
-				(float)KPOlineOfSight*100,
+				KPOlineOfSight*100,
 				(float)KPOpeakStDev,
 				percent,
 				(float)KPOfixedPOline,
@@ -1813,10 +1813,10 @@ namespace NinjaTrader.NinjaScript.Indicators.CynoRa
 			//show the dots                  
 			if(barNum > barsBack && warn > -42 && NumDots > 0)
 			{
-				D1Values[0] = (double)d1;
-				D3Values[0] = (double)d3;
-				Hash2[0] = (double)d3;
-				Hash1[0] = (double)d1;
+				D1Values[0] = d1;
+				D3Values[0] = d3;
+				Hash2[0] = d3;
+				Hash1[0] = d1;
 				if(dotsOption != CaltaDex.BrivovikPrivateLabelDotsOption.All)
 				{
 					if(Hash1.Count > NumDots)
