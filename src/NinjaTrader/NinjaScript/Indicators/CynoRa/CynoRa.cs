@@ -745,13 +745,8 @@ namespace NinjaTrader.NinjaScript.Indicators.CynoRa
 				{
 					if (ArrowSettings)
 					{
-						double arrowDist = computeAverage(computeTrueRangeOver10Bars());
-						arrowDist *= 0.15;
 						if (mKPO.KPONegD)  //Negative Divergence
 						{	
-							double Starting = Low[barNum - mKPO.DivergeStart]; // 1st pivot (begining of divergence)
-							double Ending   = Low[barNum - mKPO.DivergeEnd]; // 2nd (later) pivot (end of divergence)
-							
 							KPOlineTag++;
 							if(!mKPO.IsBridging)
 							{
@@ -764,9 +759,6 @@ namespace NinjaTrader.NinjaScript.Indicators.CynoRa
 						} 
 						else if (mKPO.KPOPosD) //Positive Divergence
 						{
-							double Starting = High[barNum - mKPO.DivergeStart]; // 1st pivot (begining of divergence)
-							double Ending   = High[barNum - mKPO.DivergeEnd]; // 2nd (later) pivot (end of divergence)
-							
 							KPOlineTag++;
 							if(!mKPO.IsBridging) 
 							{
@@ -893,9 +885,6 @@ namespace NinjaTrader.NinjaScript.Indicators.CynoRa
 		
 		private void runKEES()
 		{
-			double bardate = int.Parse(Time[0].ToString("yyyyMMdd"));
-			string timeStr = Time[0].ToShortTimeString();
-			double avgdtr = computeAverage(computeTrueRangeOver10Bars());
 			if(mKEES.lSIG_81)
 			{
 				if(mKEES.lperm1 || mKEES.lperm2 || mKEES.lperm3)
@@ -1369,12 +1358,9 @@ namespace NinjaTrader.NinjaScript.Indicators.CynoRa
 			
 			mKSW.loadData((float)Open[0], (float)High[0], (float)Low[0], (float)Close[0], CurrentBar);
 			int dt2 = int.Parse(Time[0].ToString("yyyyMMdd"));
-			String timeStr2 = Time[0].ToShortTimeString();
 			mKEES.loadData((float)Open[0], (float)High[0], (float)Low[0], (float)Close[0], CurrentBar+1, dt2);
 			int dt = int.Parse(Time[0].ToString("yyyyMMdd"));
-			String timeStr = Time[0].ToShortTimeString();
 			mKCD.loadData((float)Open[0], (float)High[0], (float)Low[0], (float)Close[0], CurrentBar+1, dt, Time[0]);
-			dt = int.Parse(Time[0].ToString("yyyyMMdd"));
 			mKPO.loadData((float)Open[0], (float)High[0], (float)Low[0], (float)Close[0], CurrentBar+1, dt, Time[0]);
 			
 			if(CalculateInRealTime || IsFirstTickOfBar)
@@ -1709,7 +1695,7 @@ namespace NinjaTrader.NinjaScript.Indicators.CynoRa
 			KPOprevBarNum = barnum;
 			
 			//END OF KPO
-			if(((NinjaScript)Bars.BarsType).DisplayName == "Xrange"){
+			if(Bars.BarsType.DisplayName == "Xrange"){
 				switch(cynoRaStopSetting)
 				{
 					case 1: { dev1Val = 2.4; dev3Val = 7.6; GapDistanceMultiplier = 2.25; fMALength = 5; } break;
