@@ -1456,7 +1456,7 @@ namespace CaltaDex
                                 stdDevOnKXKCD = (float)Math.Sqrt(stdDev / (numBars + 1));
 
                                 //MaxVal = Max(percent, davg+peak*dstd);
-                                maxVal = (float)Math.Max((double)percent, (avgAbslValue + (peakStdDev * stdDevOnKXKCD)));
+                                maxVal = (float)Math.Max(percent, (avgAbslValue + (peakStdDev * stdDevOnKXKCD)));
 
                             } // barsback > 67
 
