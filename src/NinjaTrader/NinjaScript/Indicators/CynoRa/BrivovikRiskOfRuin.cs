@@ -39,7 +39,7 @@ namespace NinjaTrader.NinjaScript.Indicators.CynoRa
 		private double					unitsPerTradeB			= 0;
 		private double					unitsPerTradeC			= 0;
 		private double					unitsPerTradeD			= 0;
-		private double					algorithm				= 0;
+		private double					riskPerUnit				= 0;
 		private System.Windows.Media.Brush  					color1;
 		private System.Windows.Media.Brush  					color2;
 		private System.Windows.Media.Brush  					color3;
@@ -384,9 +384,9 @@ namespace NinjaTrader.NinjaScript.Indicators.CynoRa
 			if(CurrentBar < 50){return;}
 			
 			if(BarsPeriod.BarsPeriodType == BarsPeriodType.Range){
-				algorithm = mRevs.getVal(9, CurrentBar+1);
+				riskPerUnit = mRevs.getVal(9, CurrentBar+1);
 			}else if(BarsPeriod.BarsPeriodType == BarsPeriodType.Tick){
-				algorithm = mRevs.getVal(4, CurrentBar+1);
+				riskPerUnit = mRevs.getVal(4, CurrentBar+1);
 			}else if(	BarsPeriod.BarsPeriodType == BarsPeriodType.Minute 		|| 
 						BarsPeriod.BarsPeriodType == BarsPeriodType.Day 		|| 
 						BarsPeriod.BarsPeriodType == BarsPeriodType.Week 		|| 
@@ -394,14 +394,14 @@ namespace NinjaTrader.NinjaScript.Indicators.CynoRa
 						BarsPeriod.BarsPeriodType == BarsPeriodType.Month 	||
 						BarsPeriod.BarsPeriodType == BarsPeriodType.Second			)
 			{
-				algorithm = mRevs.getVal(4, CurrentBar+1);
+				riskPerUnit = mRevs.getVal(4, CurrentBar+1);
 			}else
 			{
-				algorithm = mRevs.getVal(9, CurrentBar+1);
+				riskPerUnit = mRevs.getVal(9, CurrentBar+1);
 			}
 			
-			Print(algorithm);
-			Print(Math.Round(algorithm,2));
+			Print(riskPerUnit);
+			Print(Math.Round(riskPerUnit,2));
 			
 			switch(inputType){
 					case RiskofRuinExt.BrivovikScenarioRR.RiskOfRuin:
@@ -410,10 +410,10 @@ namespace NinjaTrader.NinjaScript.Indicators.CynoRa
 						double R3 = portfolioSize / (Math.Log(riskRuinC/100.00) / (Math.Log(1-(winPercent/100.00)) - (Math.Log(winPercent/100.00*wLRatio))));
 						double R4 = portfolioSize / (Math.Log(riskRuinD/100.00) / (Math.Log(1-(winPercent/100.00)) - (Math.Log(winPercent/100.00*wLRatio))));
 						
-						double U1 = R1/algorithm;
-						double U2 = R2/algorithm;
-						double U3 = R3/algorithm;
-						double U4 = R4/algorithm;
+						double U1 = R1/riskPerUnit;
+						double U2 = R2/riskPerUnit;
+						double U3 = R3/riskPerUnit;
+						double U4 = R4/riskPerUnit;
 						
 						DrawSituation("RPT","UPT",
 										1, R1, R2, R3, R4,
@@ -426,10 +426,10 @@ namespace NinjaTrader.NinjaScript.Indicators.CynoRa
 						double RoR3 = Math.Pow(Math.E,portfolioSize*(Math.Log(1-(winPercent/100.00))-Math.Log(winPercent/100.00*wLRatio))/RiskTradeC)*100;
 						double RoR4 = Math.Pow(Math.E,portfolioSize*(Math.Log(1-(winPercent/100.00))-Math.Log(winPercent/100.00*wLRatio))/RiskTradeD)*100;
 						
-						double UoR1 = RiskTradeA / algorithm;
-						double UoR2 = RiskTradeB / algorithm;
-						double UoR3 = RiskTradeC / algorithm;
-						double UoR4 = RiskTradeD / algorithm;
+						double UoR1 = RiskTradeA / riskPerUnit;
+						double UoR2 = RiskTradeB / riskPerUnit;
+						double UoR3 = RiskTradeC / riskPerUnit;
+						double UoR4 = RiskTradeD / riskPerUnit;
 						
 						if(RoR1 > 100){RoR1 = 100;}
 						if(RoR2 > 100){RoR2 = 100;}
@@ -462,10 +462,10 @@ namespace NinjaTrader.NinjaScript.Indicators.CynoRa
 										bounded1, bounded2, bounded3, bounded4);
 						break;
 					case RiskofRuinExt.BrivovikScenarioRR.UnitsPerTrade:
-						double RPT1 = UnitsPerTradeA * algorithm;
-						double RPT2 = UnitsPerTradeB * algorithm;
-						double RPT3 = UnitsPerTradeC * algorithm;
-						double RPT4 = UnitsPerTradeD * algorithm;
+						double RPT1 = UnitsPerTradeA * riskPerUnit;
+						double RPT2 = UnitsPerTradeB * riskPerUnit;
+						double RPT3 = UnitsPerTradeC * riskPerUnit;
+						double RPT4 = UnitsPerTradeD * riskPerUnit;
 						
 						double UoRpt1 = Math.Pow(Math.E,portfolioSize*(Math.Log(1-(winPercent/100.00))-Math.Log(winPercent/100.00*wLRatio))/RPT1)*100;
 						double UoRpt2 = Math.Pow(Math.E,portfolioSize*(Math.Log(1-(winPercent/100.00))-Math.Log(winPercent/100.00*wLRatio))/RPT2)*100;

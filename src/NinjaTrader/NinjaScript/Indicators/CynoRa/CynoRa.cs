@@ -893,7 +893,7 @@ namespace NinjaTrader.NinjaScript.Indicators.CynoRa
 					{
 						int i = LowSwings.Count - 1;
 						
-						bool k = false;
+						bool firstSignal = false;
 						
 						throwAlert(alrts, "Brivovik Private Label Long Signal", aid, soundfile);
 						
@@ -911,9 +911,9 @@ namespace NinjaTrader.NinjaScript.Indicators.CynoRa
 							LowKeySwingAddedOnBar = CurrentBar;
 						}
 						
-						if(!IsFirstLongSignal(LowSwings, totSwings1, startSwing1, numSwings1) && !IsFirstLongSignal(LowKeySwings, totKeySwings1, startKeySwing1, numKeySwings1)){ k = false; } else { k = true; }
+						if(!IsFirstLongSignal(LowSwings, totSwings1, startSwing1, numSwings1) && !IsFirstLongSignal(LowKeySwings, totKeySwings1, startKeySwing1, numKeySwings1)){ firstSignal = false; } else { firstSignal = true; }
 						
-						if(k)
+						if(firstSignal)
 						{
 							Draw.TriangleUp(this, "LongTriangle" + (CurrentBar - RealTimeOffset).ToString(), true, RealTimeOffset, Low[RealTimeOffset] - (DTR * DartsDistance), firstLongDartsColor);
 							longEntry[0] = 1;
@@ -938,7 +938,7 @@ namespace NinjaTrader.NinjaScript.Indicators.CynoRa
 					if(dartsOpt)
 					{
 						int i = HighSwings.Count - 1;
-						bool k = false;
+						bool firstSignal = false;
 						throwAlert(alrts, "Brivovik Private Label Short Signal", aid, soundfile);
 						if(HighKeySwings.Count > 0)
 						{
@@ -954,9 +954,9 @@ namespace NinjaTrader.NinjaScript.Indicators.CynoRa
 							HighKeySwingAddedOnBar = CurrentBar;
 						}
 
-						if(!IsFirstShortSignal(HighSwings, totSwings1, startSwing1, numSwings1) && !IsFirstShortSignal(HighKeySwings, totKeySwings1, startKeySwing1, numKeySwings1)){ k = false; } else { k = true; }
+						if(!IsFirstShortSignal(HighSwings, totSwings1, startSwing1, numSwings1) && !IsFirstShortSignal(HighKeySwings, totKeySwings1, startKeySwing1, numKeySwings1)){ firstSignal = false; } else { firstSignal = true; }
 						
-						if(k)
+						if(firstSignal)
 						{
 							Draw.TriangleDown(this, "ShortTriangle" + (CurrentBar - RealTimeOffset).ToString(), true, RealTimeOffset, High[RealTimeOffset] + (DTR * DartsDistance), firstShortDartsColor);
 							shortEntry[0] = 1;
@@ -1710,8 +1710,8 @@ namespace NinjaTrader.NinjaScript.Indicators.CynoRa
 			mDS.kstop(CurrentBar+1);
 			int barNum = CurrentBar+1;
 			
-			double value2 = TickSize - (int)TickSize;
-			string s = value2.ToString(System.Globalization.CultureInfo.InvariantCulture);
+			double tickFraction = TickSize - (int)TickSize;
+			string s = tickFraction.ToString(System.Globalization.CultureInfo.InvariantCulture);
 			int dot = 0;
 			
 			if(s.IndexOf(".") > 0) { dot = s.Length-2; } else { dot = 0; }
