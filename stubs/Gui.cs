@@ -1,6 +1,5 @@
 // Stand-in for NinjaTrader 8's NinjaTrader.Gui namespaces: strokes, plots, fonts and the brush
 // serializer. Only the members the scripts under src/ call.
-using System;
 using System.Globalization;
 using System.Windows.Media;
 

@@ -1,6 +1,5 @@
 // Stand-in for the WPF brush and colour types (System.Windows, System.Windows.Media) that
 // NinjaTrader 8's API hands an indicator. Only the members the scripts under src/ call.
-using System.Collections.Generic;
 
 namespace System.Windows
 {
