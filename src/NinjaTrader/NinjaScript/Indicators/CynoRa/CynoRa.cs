@@ -719,7 +719,6 @@ namespace NinjaTrader.NinjaScript.Indicators.CynoRa
 				{
 					if(KPOVals[CurrentBar - mKPO.PeakOutHisto] < 0)
 					{
-						computeAverage(computeTrueRangeOver10Bars());
 						KPOtextTag++;
 						switch(UpArrow("KPO Low Peak" + (CurrentBar - RealTimeOffset).ToString(), Low[RealTimeOffset] - (DTR * KPOPeakOutDistance), divergenceArrowsColor))
 						{
@@ -729,7 +728,6 @@ namespace NinjaTrader.NinjaScript.Indicators.CynoRa
 					}
 					else if(KPOVals[CurrentBar - mKPO.PeakOutHisto] > 0)
 					{
-						computeAverage(computeTrueRangeOver10Bars());
 						KPOtextTag++;
 						switch(DownArrow("KPO High Peak" + (CurrentBar - RealTimeOffset).ToString(), High[RealTimeOffset] + (DTR * KPOPeakOutDistance), divergenceArrowsColor))
 						{
