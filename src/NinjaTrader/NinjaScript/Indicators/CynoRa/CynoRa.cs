@@ -1355,9 +1355,8 @@ namespace NinjaTrader.NinjaScript.Indicators.CynoRa
 			}
 			
 			mKSW.loadData((float)Open[0], (float)High[0], (float)Low[0], (float)Close[0], CurrentBar);
-			int dt2 = int.Parse(Time[0].ToString("yyyyMMdd"));
-			mKEES.loadData((float)Open[0], (float)High[0], (float)Low[0], (float)Close[0], CurrentBar+1, dt2);
 			int dt = int.Parse(Time[0].ToString("yyyyMMdd"));
+			mKEES.loadData((float)Open[0], (float)High[0], (float)Low[0], (float)Close[0], CurrentBar+1, dt);
 			mKCD.loadData((float)Open[0], (float)High[0], (float)Low[0], (float)Close[0], CurrentBar+1, dt, Time[0]);
 			mKPO.loadData((float)Open[0], (float)High[0], (float)Low[0], (float)Close[0], CurrentBar+1, dt, Time[0]);
 			
@@ -1703,8 +1702,7 @@ namespace NinjaTrader.NinjaScript.Indicators.CynoRa
 				}
 			}
 			
-			int dt3 = int.Parse(Time[0].ToString("yyyyMMdd"));
-			mDS.loadData((float)Open[0], (float)High[0], (float)Low[0], (float)Close[0], CurrentBar+1, dt3);
+			mDS.loadData((float)Open[0], (float)High[0], (float)Low[0], (float)Close[0], CurrentBar+1, dt);
 			mDS.kstop(CurrentBar+1);
 			int barNum = CurrentBar+1;
 			
